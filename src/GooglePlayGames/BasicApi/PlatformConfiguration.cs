@@ -1,0 +1,4 @@
+namespace GooglePlayGames.BasicApi
+{
+    public delegate void InvitationReceivedDelegate(Multiplayer.Invitation invitation, bool shouldAutoAccept);
+}
