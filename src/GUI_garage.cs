@@ -502,7 +502,7 @@ public class GUI_garage : MonoBehaviour
                     settings.carmenu = false;
 
                 }
-                if (GUI.Button(leaderboardsbuttonRect, new GUIContent(string.Empty, "SteerSetup"), leaderboardsbuttonstyle))
+                if (GUI.Button(leaderboardsbuttonRect, new GUIContent(string.Empty, "Leaderboards"), leaderboardsbuttonstyle))
                 {
                     leaderboards.ShowLeaderboards();
                 }

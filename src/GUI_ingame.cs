@@ -489,15 +489,17 @@ public class GUI_ingame : MonoBehaviour {
 
 			}
 
-			// Fallback to a Google interstitial when the Unity video is not ready. showedStartAd
-			// is not set here, so while timetoshow stays true this can run on every frame in the
-			// first 2 s. admob is not null-checked in this block.
+			// Fallback to a Google interstitial when the Unity video is not ready. It resets
+			// adtimer the same way, so it shows once. admob is not null-checked in this block.
 			if (adtimer.timetoshow && !Advertisement.isReady ("defaultVideoAndPictureZone") && !showedStartAd ) {
 				
 				
 					Debug.Log ("Showing google interstitial");
 				
 				admob.ShowInterstitialAd();
+				showedStartAd = true;
+				adtimer.timetoshow = false;
+				adtimer.timer = 0;
 			} 
 
 		}
