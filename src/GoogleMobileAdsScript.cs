@@ -3,29 +3,16 @@ using GoogleMobileAds.Api;
 
 /// <summary>
 /// AdMob bottom banner and interstitial. Nothing is requested once the stored "Purchased" value is
-/// set, and KillAds removes both for good.
+/// set, and KillAds removes both for good. Like the other kept objects it lives on across scenes
+/// (dontdestroy keeps one copy of each type).
 /// </summary>
-public class GoogleMobileAdsScript : MonoBehaviour {
+public class GoogleMobileAdsScript : dontdestroy {
 
     string bannerAdUnitId = "YOUR_ADMOB_BANNER_AD_UNIT_ID";
     string interstitialAdUnitId = "YOUR_ADMOB_INTERSTITIAL_AD_UNIT_ID";
 
     private BannerView bannerView;
     private InterstitialAd interstitial;
-
-    // Awake is called when the script instance is being loaded.
-    public void Awake()
-    {
-        DontDestroyOnLoad(this);
-
-        if (FindObjectsOfType(GetType()).Length > 1)
-        {
-            // Existing instance of GoogleMobileAdsScript alive
-            // Delete this instance and return
-            Destroy(gameObject);
-            return;
-        }
-    }
 
     void Start () {
         if (PlayerPrefs.GetInt("Purchased") > 0)

@@ -36,6 +36,7 @@ namespace UnityEngine
         }
 
         public static void Label(Rect position, string text) { Label(position, new GUIContent(text), skin.label); }
+        public static void Label(Rect position, GUIContent content) { Label(position, content, skin.label); }
         public static void Label(Rect position, string text, GUIStyle style) { Label(position, new GUIContent(text), style); }
         public static void Label(Rect position, GUIContent content, GUIStyle style)
         {
