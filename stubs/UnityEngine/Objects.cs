@@ -23,7 +23,7 @@ namespace UnityEngine
             return aLive && bLive ? ReferenceEquals(a, b) : aLive == bLive;
         }
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-        public override bool Equals(object o) { return o is Object u ? this == u : o == null && !this; }
+        public override bool Equals(object o) { return ReferenceEquals(this, o) || (o == null && !this); }
         public override int GetHashCode() { return id; }
         public override string ToString() { return name; }
 
