@@ -696,6 +696,7 @@ public class GUI_garage : MonoBehaviour
                                 // Reading code must use the same key and value.
                                 PlayerPrefs.SetInt("car02",5);
                                 plstats.car2bought = true;
+                                coinscomponent.DecCoins(5000);
                                 if (settings.soundon)
                                 {
                                     audio.PlayOneShot(enginerevsound);
@@ -758,6 +759,7 @@ public class GUI_garage : MonoBehaviour
                                 Debug.Log("BuyCar 03");
                                 PlayerPrefs.SetInt("car03",5);
                                 plstats.car3bought = true;
+                                coinscomponent.DecCoins(10000);
                                 // Buying car 3 with coins also sets the purchased flag. This stops
                                 // the full-screen ads in Update and tells admob to stop.
                                 PlayerPrefs.SetInt("Purchased", 5);
