@@ -33,7 +33,9 @@ public class CarController : MonoBehaviour {
         touchsteerright = false;
         bool wheeltouched = false;
 
-        foreach (Touch touch in Input.touches)
+        // GUI_ingame draws the controls only while the race runs; only then are they taken.
+        Touch[] touches = !guiingame.pause && !guiingame.win && !guiingame.failed ? Input.touches : new Touch[0];
+        foreach (Touch touch in touches)
         {
             if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
             {
