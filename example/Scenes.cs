@@ -38,6 +38,14 @@ public static class Scenes
         return c;
     }
 
+    /// <summary>A car model, drawn with a blank material named after it.</summary>
+    static GameObject Model(string name, GameObject parent = null)
+    {
+        var model = Make(name, parent: parent);
+        Add<Renderer>(model).material = new Material(name);
+        return model;
+    }
+
     static void Box(GameObject g, Vector3 size, bool trigger = false)
     {
         var box = g.AddComponent<Collider>();
@@ -75,7 +83,8 @@ public static class Scenes
         Light();
     }
 
-    /// <summary>A straight track along z: the start line 3 m ahead, the finish 60 m, all inside the level limit.</summary>
+    /// <summary>A straight track along z: the start line 3 m ahead, the finish 60 m, all inside the level limit
+    /// and no wider, so a car that has left the limit can reach neither line.</summary>
     static void Level()
     {
         Add<GUI_ingame>(MainCamera());
@@ -85,7 +94,7 @@ public static class Scenes
         var setup = Add<CarSetup>(player);
         for (int i = 1; i <= 3; i++)
         {
-            var model = Make("car0" + i, parent: player);
+            var model = Model("car0" + i, player);
             model.SetActive(false);
             setup.CarModels.Add(model);
         }
@@ -99,10 +108,10 @@ public static class Scenes
         }
         Box(Make("Terrain", at: new Vector3(0, -0.5f, 180)), new Vector3(40, 1, 420));
         var start = Make("StartLine", at: new Vector3(0, 1, 3));
-        Box(start, new Vector3(40, 4, 1), true);
+        Box(start, new Vector3(30, 4, 1), true);
         Add<CheckStartTrigger>(start);
         var finish = Make("FinishLine", at: new Vector3(0, 1, 60));
-        Box(finish, new Vector3(40, 4, 1), true);
+        Box(finish, new Vector3(30, 4, 1), true);
         Add<CheckFinishTrigger>(finish);
         var limit = Make("LevelLimit", at: new Vector3(0, 1, 180));
         Box(limit, new Vector3(30, 10, 400), true);
@@ -133,7 +142,7 @@ public static class Scenes
         gui.Levels = Row("Levels", 24, "Level", "LevelCamera", 20);
         gui.Cars = Row("Cars", 3, "Car", "CarCamera", 8);
         gui.Controls = Row("Controls", 4, "Control", "ControlsCam", 8);
-        for (int i = 1; i <= 3; i++) gui.CarModels.Add(Make("carmodel0" + i));
+        for (int i = 1; i <= 3; i++) gui.CarModels.Add(Model("carmodel0" + i));
         gui.carplacard02 = Make("carplacard02");
         gui.carplacard03 = Make("carplacard03");
         Add<Renderer>(gui.carplacard02);

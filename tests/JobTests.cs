@@ -78,6 +78,7 @@ public class JobTests
         Click("BuywCoins1");
         Click("Right");
         Click("BuywCoins2");
+        Assert.Equal(0, Find<coinscomp>("Coins").coins);
         Assert.Equal(5, PlayerPrefs.GetInt("car02"));
         Assert.Equal(5, PlayerPrefs.GetInt("car03"));
         Assert.True(Find<Purchases>("Settings").purchased);
@@ -85,6 +86,10 @@ public class JobTests
         Click("Garage");
         Assert.Equal(2, Find<Settings>("Settings").currentcar);
         Assert.Equal(new[] { false, false, true }, Camera.main.GetComponent<GUI_garage>().CarModels.Select(m => m.activeSelf));
+        Assert.Contains("render  carmodel03: carmodel03", Shown);
+        ToLevel();
+        Assert.Equal(1, Shown.Split('\n').Count(l => l.StartsWith("render  Player/")));
+        Assert.Contains("render  Player/car03: car03", Shown);
     }
 
     [Fact]
@@ -144,6 +149,11 @@ public class JobTests
         Frames();
         Assert.Equal(100, Find<coinscomp>("Coins").coins);
         Assert.Equal(1, Printed("Time added to Track: 3 Time:" + (long)(saved * 1000)));
+        Host.Touch(1200, 650);
+        Frames(750);
+        Host.Release();
+        Assert.Equal(Vector3.zero, GameObject.Find("Player").GetComponent<Rigidbody>().velocity);
+        Assert.Equal(0, Printed("Player left"));
         Click("Next");
         Assert.Equal("level04", Application.loadedLevelName);
     }
@@ -180,15 +190,20 @@ public class JobTests
         Frames();
         Host.Load("level01");
         Host.Touch(1200, 650);
-        Frames(100);
+        Frames(90);
+        Host.Move(400, 650);
+        Frames(25);
+        Host.Move(1200, 650);
+        Frames(80);
         Host.Release();
-        Frames();
-        Host.Touch(10, 400);
-        Frames(200);
+        Frames(300);
         Assert.True(Camera.main.GetComponent<GUI_ingame>().failed);
         Assert.Contains("button  Retry", Shown);
         Assert.DoesNotContain("Next", Shown);
+        Assert.DoesNotContain("RECORD", Shown);
         Assert.Equal(1, Printed("Player left"));
+        Assert.Equal(0, Printed("Time added"));
+        Assert.Equal(0, Find<coinscomp>("Coins").coins);
         Click("Retry");
         Assert.Equal("level01", Application.loadedLevelName);
         Assert.False(Camera.main.GetComponent<GUI_ingame>().failed);
