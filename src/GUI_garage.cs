@@ -208,20 +208,20 @@ public class GUI_garage : MonoBehaviour
                                  Screen.height - leaderboardsbutton.height * ratiox * guielementsize * leaderboardsButtonSize - floatborder,
                                  leaderboardsbutton.width * ratiox * guielementsize * leaderboardsButtonSize,
                                  leaderboardsbutton.height * ratiox * guielementsize * leaderboardsButtonSize);
-        getcoinsbuttonRect = new Rect(Screen.width - getcoinsbutton.width * ratiox * guielementsize * carButtonSize
+        getcoinsbuttonRect = new Rect(Screen.width - getcoinsbutton.width * ratiox * guielementsize * getcoinsButtonSize
                                 - floatborder - getcoinsButtonBorder * ratiox,
-                                 Screen.height - getcoinsbutton.height * ratiox * guielementsize * carButtonSize - floatborder,
-                                 getcoinsbutton.width * ratiox * guielementsize * carButtonSize,
-                                 getcoinsbutton.height * ratiox * guielementsize * carButtonSize);
+                                 Screen.height - getcoinsbutton.height * ratiox * guielementsize * getcoinsButtonSize - floatborder,
+                                 getcoinsbutton.width * ratiox * guielementsize * getcoinsButtonSize,
+                                 getcoinsbutton.height * ratiox * guielementsize * getcoinsButtonSize);
         buybuttonRect = new Rect(Screen.width - buybutton.width * ratiox*guielementsize*buyButtonSize 
                                  - floatborder - buyButtonBorder * ratiox,
                                  Screen.height - buybutton.height * ratiox * guielementsize * buyButtonSize - floatborder,
                                  buybutton.width * ratiox * guielementsize * buyButtonSize,
                                  buybutton.height * ratiox * guielementsize * buyButtonSize);
-        coinbuttonRect = new Rect(Screen.width - coinbutton.width * ratiox*guielementsize* getcoinsButtonSize - floatborder - coinButtonBorder * ratiox,
-                                 Screen.height - coinbutton.height * ratiox*guielementsize* getcoinsButtonSize- floatborder,
-                                 coinbutton.width * ratiox*guielementsize* getcoinsButtonSize,
-                                 coinbutton.height * ratiox*guielementsize* getcoinsButtonSize);
+        coinbuttonRect = new Rect(Screen.width - coinbutton.width * ratiox*guielementsize* coinButtonSize - floatborder - coinButtonBorder * ratiox,
+                                 Screen.height - coinbutton.height * ratiox*guielementsize* coinButtonSize- floatborder,
+                                 coinbutton.width * ratiox*guielementsize* coinButtonSize,
+                                 coinbutton.height * ratiox*guielementsize* coinButtonSize);
 
         // The arrow buttons are centred at 40% of screen height, not 50%.
         rightbuttonRect = new Rect(Screen.width - rightbutton.width * ratiox * guielementsize * rightButtonSize - floatborder,

@@ -227,10 +227,9 @@ public class GUI_ingame : MonoBehaviour {
 			if (settings.currentcontrol == 0) {
 				touchwheel = new Rect(0, 0, Screen.width / 2, Screen.height);
 				
-				// Pedal y is offset by the unscaled height but the rect uses the scaled height, so
-				// the pedals sit flush to floatborder only when guielementsize is 1.
+				// The pedals sit flush to floatborder at any guielementsize.
 				gaspedalRect = new Rect (Screen.width - gaspedal.width * ratiox * guielementsize, 
-				                          Screen.height - floatborder - gaspedal.height * ratiox, 
+				                          Screen.height - floatborder - gaspedal.height * ratiox * guielementsize, 
 				                          gaspedal.width * ratiox * guielementsize,
 				                          gaspedal.height * ratiox * guielementsize);
 				
@@ -241,7 +240,7 @@ public class GUI_ingame : MonoBehaviour {
 				
 				breakpedalRect = new Rect (Screen.width - gaspedal.width * ratiox * guielementsize
 				                           - breakpedal.width * ratiox * guielementsize,
-				                           Screen.height - floatborder - breakpedal.height * ratiox, 
+				                           Screen.height - floatborder - breakpedal.height * ratiox * guielementsize, 
 				                           breakpedal.width * ratiox * guielementsize,
 				                           breakpedal.height * ratiox * guielementsize);
 				
@@ -259,13 +258,13 @@ public class GUI_ingame : MonoBehaviour {
 				touchwheel = new Rect (Screen.width / 2, 0, Screen.width, Screen.height);
 				
 				gaspedalRect = new Rect (breakpedal.width * ratiox * guielementsize, 
-				                         Screen.height - floatborder - gaspedal.height * ratiox, 
+				                         Screen.height - floatborder - gaspedal.height * ratiox * guielementsize, 
 				                         gaspedal.width * ratiox * guielementsize,
 				                         gaspedal.height * ratiox * guielementsize);
 				
 				gaspedalPivot = new Vector2 (0, Screen.height - floatborder);
 				
-				breakpedalRect = new Rect (0, Screen.height - floatborder - breakpedal.height * ratiox, 
+				breakpedalRect = new Rect (0, Screen.height - floatborder - breakpedal.height * ratiox * guielementsize, 
 				                           breakpedal.width * ratiox * guielementsize,
 				                           breakpedal.height * ratiox * guielementsize);
 				
@@ -294,7 +293,7 @@ public class GUI_ingame : MonoBehaviour {
 				steerrighttouchRect = new Rect (Screen.width / 4f, Screen.height / 2f, Screen.width / 4f, Screen.height / 2f);
 				
 				gaspedalRect = new Rect (Screen.width - gaspedal.width * ratiox * guielementsize, 
-				                         Screen.height - floatborder - gaspedal.height * ratiox, 
+				                         Screen.height - floatborder - gaspedal.height * ratiox * guielementsize, 
 				                         gaspedal.width * ratiox * guielementsize,
 				                         gaspedal.height * ratiox * guielementsize);
 				
@@ -302,7 +301,7 @@ public class GUI_ingame : MonoBehaviour {
 				
 				breakpedalRect = new Rect (Screen.width - gaspedal.width * ratiox * guielementsize 
 				                           - breakpedal.width * ratiox * guielementsize,
-				                           Screen.height - floatborder - breakpedal.height * ratiox, 
+				                           Screen.height - floatborder - breakpedal.height * ratiox * guielementsize, 
 				                           breakpedal.width * ratiox * guielementsize,
 				                           breakpedal.height * ratiox * guielementsize);
 				
@@ -324,13 +323,13 @@ public class GUI_ingame : MonoBehaviour {
 				                                Screen.width / 4f, Screen.height / 2f);
 				
 				gaspedalRect = new Rect (breakpedal.width * ratiox * guielementsize, 
-				                         Screen.height - floatborder - gaspedal.height * ratiox, 
+				                         Screen.height - floatborder - gaspedal.height * ratiox * guielementsize, 
 				                         gaspedal.width * ratiox * guielementsize,
 				                         gaspedal.height * ratiox * guielementsize);
 				
 				gaspedalPivot = new Vector2 (0, Screen.height - floatborder);
 				
-				breakpedalRect = new Rect (0, Screen.height - floatborder - breakpedal.height * ratiox,
+				breakpedalRect = new Rect (0, Screen.height - floatborder - breakpedal.height * ratiox * guielementsize,
 				                           breakpedal.width * ratiox * guielementsize,
 				                           breakpedal.height * ratiox * guielementsize);
 			}
@@ -339,7 +338,7 @@ public class GUI_ingame : MonoBehaviour {
 			touchwheel = new Rect (0, 0, Screen.width / 2, Screen.height);
 			
 			gaspedalRect = new Rect (Screen.width - gaspedal.width * ratiox * guielementsize, 
-			                         Screen.height - floatborder - gaspedal.height * ratiox, 
+			                         Screen.height - floatborder - gaspedal.height * ratiox * guielementsize, 
 			                         gaspedal.width * ratiox * guielementsize,
 			                         gaspedal.height * ratiox * guielementsize);
 			
@@ -347,7 +346,7 @@ public class GUI_ingame : MonoBehaviour {
 			
 			breakpedalRect = new Rect (Screen.width - gaspedal.width * ratiox * guielementsize
 			                           - breakpedal.width * ratiox * guielementsize,
-			                           Screen.height - floatborder - breakpedal.height * ratiox, 
+			                           Screen.height - floatborder - breakpedal.height * ratiox * guielementsize, 
 			                           breakpedal.width * ratiox * guielementsize,
 			                           breakpedal.height * ratiox * guielementsize);
 			
@@ -490,13 +489,14 @@ public class GUI_ingame : MonoBehaviour {
 			}
 
 			// Fallback to a Google interstitial when the Unity video is not ready. It resets
-			// adtimer the same way, so it shows once. admob is not null-checked in this block.
+			// adtimer the same way, so it shows once.
 			if (adtimer.timetoshow && !Advertisement.isReady ("defaultVideoAndPictureZone") && !showedStartAd ) {
 				
 				
 					Debug.Log ("Showing google interstitial");
 				
-				admob.ShowInterstitialAd();
+				if (admob != null)
+					admob.ShowInterstitialAd();
 				showedStartAd = true;
 				adtimer.timetoshow = false;
 				adtimer.timer = 0;
@@ -539,12 +539,14 @@ public class GUI_ingame : MonoBehaviour {
 
 		// if we have the settings object
 		// this is sound
-		if(settings != null && settings.soundon && cashiersoundplay && !cashiersoundplayed && !audio.isPlaying)
+		if(cashiersoundplay && !cashiersoundplayed && !audio.isPlaying)
 		{
-			audio.PlayOneShot(cashiersound);
-			// coinscomponent is looked up by tag in Start and may be null if no "Coins" object
-			// exists.
-			coinscomponent.AddCoins(50);
+			if(settings != null && settings.soundon)
+				audio.PlayOneShot(cashiersound);
+			// The finish coins are granted whatever the sound setting. coinscomponent is looked up
+			// by tag in Start and may be null if no "Coins" object exists.
+			if(coinscomponent != null)
+				coinscomponent.AddCoins(50);
 			cashiersoundplayed = true;
 		}
 
@@ -558,7 +560,8 @@ public class GUI_ingame : MonoBehaviour {
 		// record. Together with the finish reward this gives 50 + 50 = 100 coins for a record run.
 		if(recordcashiersoundplay && !recordcashiersoundplayed)
 		{
-			coinscomponent.AddCoins(50);
+			if(coinscomponent != null)
+				coinscomponent.AddCoins(50);
 			recordcashiersoundplayed = true;
 		}
 
@@ -716,11 +719,11 @@ public class GUI_ingame : MonoBehaviour {
 		{
 			GUI.DrawTexture(pausebackgrRect,pausebackground);
 			
-			// admob is used without a null check on the pause and fail menus.
 			if (GUI.Button(garagebuttRect,new GUIContent("","Garage"), garagebuttonstyle))
 			{
 				
-				admob.ShowBanner ();
+				if (admob != null)
+					admob.ShowBanner ();
 				isBannerHided = false;
 				bannerperiod = 0.0f;
 
@@ -756,7 +759,8 @@ public class GUI_ingame : MonoBehaviour {
 			
 			if (GUI.Button(garagebuttRectfail,new GUIContent("","Garage"), garagebuttonstyle))
 			{
-				admob.ShowBanner ();
+				if (admob != null)
+					admob.ShowBanner ();
 				isBannerHided = false;
 				bannerperiod = 0.0f;
 
@@ -814,7 +818,8 @@ public class GUI_ingame : MonoBehaviour {
 
 					// The level is passed as the scene build index, not the zero-based
 					// settings.currentlevel.
-					leaderboards.AddTime(currenttime,Application.loadedLevel);
+					if(leaderboards != null)
+						leaderboards.AddTime(currenttime,Application.loadedLevel);
 
 					leaderboardposted = true;
 

@@ -30,7 +30,8 @@ public class Settings : MonoBehaviour {
 	void Start () {
 		// Re-applies the current screen size but forces fullscreen.
 		Screen.SetResolution (Screen.width, Screen.height,true);
-		mainlight = GameObject.Find ("Directional light").GetComponent<Light> ();
+		if (GameObject.Find ("Directional light"))
+			mainlight = GameObject.Find ("Directional light").GetComponent<Light> ();
 	}
 	/// <summary>
 	/// The light reference is lost on scene change, so each loaded scene is searched again for
@@ -38,7 +39,8 @@ public class Settings : MonoBehaviour {
 	/// </summary>
 	void OnLevelWasLoaded (int level)
 	{
-		mainlight = GameObject.Find ("Directional light").GetComponent<Light> ();
+		if (GameObject.Find ("Directional light"))
+			mainlight = GameObject.Find ("Directional light").GetComponent<Light> ();
 	}
 	// Update is called once per frame
 	void Update () {

@@ -31,6 +31,7 @@ public class coinscomp : MonoBehaviour {
 
     public void SetCoins(int c)
     {
+        coins = c;
         PlayerPrefs.SetInt("coins", c);
     }
 

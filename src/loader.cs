@@ -24,6 +24,7 @@ public class loader : MonoBehaviour {
         if (async != null)
         {
             Debug.Log(async.progress.ToString());
+            if (async.progress >= 0.9f) async.allowSceneActivation = true;
 
         }
 	}

@@ -159,6 +159,32 @@ public class JobTests
     }
 
     [Fact]
+    public void FinishCoinsWithSoundOff()
+    {
+        Fresh();
+        ToGarage();
+        Click("Soundonoff");
+        ToLevel();
+        DriveToFinish();
+        Frames();
+        Assert.Equal(100, Find<coinscomp>("Coins").coins);
+    }
+
+    [Fact]
+    public void LevelWithoutTheTitlesObjectsWinsAndLeaves()
+    {
+        Fresh("level01");
+        Frames();
+        DriveToFinish();
+        Assert.Contains("button  Next", Shown);
+        Assert.Equal(0, Printed("ERROR"));
+        Click("Retry");
+        Click("Pause");
+        Click("Garage");
+        Assert.Equal("garage", Application.loadedLevelName);
+    }
+
+    [Fact]
     public void PauseStopsTimeAndResumes()
     {
         Fresh();
@@ -280,9 +306,10 @@ public class JobTests
         Assert.Contains("guiSwipe: Swipe Jump", Shown);
         Assert.Equal(4, Host.Draws.Count(d => d.kind == "texture" && d.text.StartsWith("touch")));
         Host.Key("space");
-        Frames(5);
+        Frames(4);
         Assert.Contains("label   90%", Shown);
-        Assert.Equal("testscene", Application.loadedLevelName);
+        Frames(2);
+        Assert.Equal("level02", Application.loadedLevelName);
     }
 
     [Fact]
@@ -295,8 +322,10 @@ public class JobTests
         coins.DecCoins(10);
         Assert.Equal(20, PlayerPrefs.GetInt("coins"));
         coins.SetCoins(7);
+        coins.AddCoins(1);
+        Assert.Equal(8, PlayerPrefs.GetInt("coins"));
         coins.GetCoins();
-        Assert.Equal(7, coins.coins);
+        Assert.Equal(8, coins.coins);
         LoadingScreen.show();
         Assert.Contains("overlay LoadingScreen: texture", Shown);
         Frames();
