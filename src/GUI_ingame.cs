@@ -830,13 +830,13 @@ public class GUI_ingame : MonoBehaviour {
 				// recordcashiersoundplay is raised only on this branch.
 				if(winTime < bestTime || bestTime == 0)
 				{
-					string itruwintimerFormatted = "NEW RECORD: " + string.Format ("{0:00}:{1:00}:{2:000}",
+					string truewintimerFormatted = "NEW RECORD: " + string.Format ("{0:00}:{1:00}:{2:000}",
 					                                                               ts.Minutes, ts.Seconds, ts.Milliseconds);
 					
 					newrecordtextstyle.fontSize = (int)(ratiox*45.0f); 
 					recordcashiersoundplay = true;
 					
-					GUI.Label(endpanelRect, new GUIContent(itruwintimerFormatted),
+					GUI.Label(endpanelRect, new GUIContent(truewintimerFormatted),
 					          newrecordtextstyle);
 				}
 				else
