@@ -650,7 +650,6 @@ public class GUI_ingame : MonoBehaviour {
 			breakpedalscale = Mathf.Lerp (breakpedalscale,breakpedalscaletarget,Time.deltaTime*4);				
 			//back it as matrix
 			Matrix4x4 saveMatrixgas = GUI.matrix;
-			saveMatrixgas = GUI.matrix;
 			GUIUtility.ScaleAroundPivot(new Vector2(1, gaspedalscale), gaspedalPivot);
 			
 			GUI.DrawTexture(gaspedalRect,gaspedal);
@@ -658,7 +657,6 @@ public class GUI_ingame : MonoBehaviour {
 			GUI.matrix = saveMatrixgas;
 			
 			Matrix4x4 saveMatrixbreak = GUI.matrix;
-			saveMatrixbreak = GUI.matrix;
 			GUIUtility.ScaleAroundPivot(new Vector2(1, breakpedalscale), gaspedalPivot);
 			
 			GUI.DrawTexture(breakpedalRect,breakpedal);
@@ -673,7 +671,6 @@ public class GUI_ingame : MonoBehaviour {
 					
 					//back it as matrix
 					Matrix4x4 saveMatrixdial = GUI.matrix;
-					saveMatrixdial = GUI.matrix;
 					GUIUtility.RotateAroundPivot(steerangle, steerwheelPivot);
 					
 					GUI.DrawTexture(steerwheelRect,steerwheel);
@@ -704,7 +701,6 @@ public class GUI_ingame : MonoBehaviour {
 				
 				//back it as matrix
 				Matrix4x4 saveMatrixdial = GUI.matrix;
-				saveMatrixdial = GUI.matrix;
 				GUIUtility.RotateAroundPivot(steerangle, steerwheelPivot);
 				
 				GUI.DrawTexture(steerwheelRect,steerwheel);
