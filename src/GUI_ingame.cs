@@ -218,7 +218,7 @@ public class GUI_ingame : MonoBehaviour {
 		// All GUI geometry is authored for a 2048-pixel-wide screen and scaled by width only. On a
 		// 1024-wide screen ratiox is 0.5, so a 200 px texture is drawn 100 px wide. Rects are
 		// computed once here, so a later resolution change is not picked up.
-		ratiox = (float)Screen.width/native_width;
+		ratiox = Screen.width/native_width;
 		floatborder = Screen.width*guifloatborder/native_width;
 		
 		// if we have the settings object
@@ -804,9 +804,9 @@ public class GUI_ingame : MonoBehaviour {
 				{
 					long minute = (long)ts.Minutes * 60 * 1000;
 					long seconds = (long)ts.Seconds * 1000;
-					long milliseconds = (long)ts.Milliseconds;
+					long milliseconds = ts.Milliseconds;
 
-					long currenttime = (long)minute + seconds + milliseconds;
+					long currenttime = minute + seconds + milliseconds;
 					long totaltime = (long)ts.TotalMilliseconds;
 
 					Debug.Log("Sending leaderboards: " + currenttime.ToString());
