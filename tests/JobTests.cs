@@ -152,7 +152,7 @@ public class JobTests
         Host.Touch(1200, 650);
         Frames(750);
         Host.Release();
-        Assert.Equal(Vector3.zero, GameObject.Find("Player").GetComponent<Rigidbody>().velocity);
+        Assert.Equal(new Vector3(0, 0, 0), GameObject.Find("Player").GetComponent<Rigidbody>().velocity);
         Assert.Equal(0, Printed("Player left"));
         Click("Next");
         Assert.Equal("level04", Application.loadedLevelName);
